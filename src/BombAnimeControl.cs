@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+
+public class BombAnimeControl : MonoBehaviour
+{
+	private Animator animator;
+
+	public BombAnimeControl()
+	{
+	}
+
+	private void Start()
+	{
+		this.animator = base.GetComponent<Animator>();
+	}
+
+	private void Update()
+	{
+		// Removes the object once layer 0's current state completes one play.
+		if (this.animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f)
+		{
+			UnityEngine.Object.Destroy(base.gameObject);
+		}
+	}
+}
