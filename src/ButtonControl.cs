@@ -74,7 +74,7 @@ public class ButtonControl : MonoBehaviour
 			GameControl.isWindowOpen = true;
 			GameObject window = (GameObject)Instantiate(Resources.Load("Prefab/UI/pub_ReplayWindow"));
 			YesOrNoWindowControl yesOrNoScript = window.GetComponent<YesOrNoWindowControl>();
-			yesOrNoScript.type = (int)defines.YesOrNoWindowType.ReplayWindow;
+			yesOrNoScript.type = (int)defines.YesOrNoWindowType.MainGameReplay;
 			yesOrNoScript.InitInfo();
 			Common.instance.setInUIPress(false);
 			break;
@@ -85,7 +85,7 @@ public class ButtonControl : MonoBehaviour
 			GameControl.isWindowOpen = true;
 			GameObject window1 = (GameObject)Instantiate(Resources.Load("Prefab/UI/pub_YesOrNoWindow"));
 			YesOrNoWindowControl yesOrNoScript1 = window1.GetComponent<YesOrNoWindowControl>();
-			yesOrNoScript1.type = (int)defines.YesOrNoWindowType.ReturnWindow;
+			yesOrNoScript1.type = (int)defines.YesOrNoWindowType.MainGameHome;
 			yesOrNoScript1.InitInfo();
 			Common.instance.setInUIPress(false);
 			break;

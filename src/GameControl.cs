@@ -224,8 +224,8 @@ public class GameControl : MonoBehaviour {
 	void ShowCalcUI(){
 		Common.instance.SetGameStatus (defines.MainGameStatus.GameEnd);
 		if (isDiamondLevel) {
-			GameObject calcBoard = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("Prefab/UI/winBoardDiamond"));
-			UILabel[] labels = calcBoard.GetComponentsInChildren<UILabel>();
+			GameObject diamondBoard = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("Prefab/UI/winBoardDiamond"));
+			UILabel[] labels = diamondBoard.GetComponentsInChildren<UILabel>();
 			Common.instance.setDiamond(Common.instance.getDiamond() + getDiamond);
 			Common.instance.SetLevelDiamondPlayed(Application.loadedLevelName,1);
 			for(int i=0;i<labels.Length;i++){

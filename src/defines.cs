@@ -70,6 +70,20 @@ public class defines : MonoBehaviour {
 		EndureWindow_BuyBullet					,	//购买子弹
 	};
 	
+	//无限体力状态，与GetIsInfiniteLife()比较
+	public class IsInfiniteState
+	{
+		//已拥有无限体力
+		public const int IsInfinite = 1;
+	}
+
+	//关卡状态，与GetLevelState()比较
+	public class LevelState
+	{
+		//未开启过的关卡
+		public const int Normal = 0;
+	}
+
 	public enum PayType{
 		diamond=0,
 		unclockOneWorld,
