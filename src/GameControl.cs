@@ -49,6 +49,7 @@ public class GameControl : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Music preference of 0 means off; the static flag mirrors it for other scripts.
+		isMusicOn = Common.instance.GetMusicOn() != 0;
 		if(Common.instance.GetMusicOn() == 0){
 			Common.instance.TurnOnMusic(false);
 			isMusicOn = false;
