@@ -1,5 +1,5 @@
 // The start: plays the engine's part for one run of the game on the engine stand-in. It loads the start page, lets
-// the story play, clicks the start button and level 1, aims and fires at the monster, delivers the hit, and prints
+// the story play, clicks the start button, shows the announcement when the discount server is served, clicks level 1, aims and fires at the monster, delivers the hit, and prints
 // what the game's own objects and PlayerPrefs hold after each step.
 using System;
 using UnityEngine;
@@ -9,14 +9,24 @@ public static class Program
 	public static int Main()
 	{
 		Scenes.Register();
+		PlayerPrefs.SetString("AnnouncementUrl", "http://127.0.0.1:8000/discount.json");
 		Application.LoadLevel("start");
-		Host.Frame();
+		Host.Run(0.1f);
 		Print("loaded");
-		Host.Run(1.1f);
+		Host.Run(1);
 		Console.WriteLine("story played: " + !GameObject.Find("Story") + ", config button shown: " + (GameObject.Find("BtnConfig") != null));
 		GameObject.Find("BtnStart").SendMessage("OnClick");
 		Host.Run(0.7f);
 		Print("start button clicked");
+		GameObject announcement = GameObject.Find("BtnAnnouncement");
+		if (announcement)
+		{
+			announcement.SendMessage("OnClick");
+			Host.Run(0.1f);
+			Texture2D image = GameObject.Find("Image").GetComponent<UI2DSprite>().sprite2D.texture;
+			Console.WriteLine("announcement: " + GameObject.Find("RemainDays").GetComponent<UILabel>().text + ", image " + image.width + "x" + image.height);
+		}
+		else Console.WriteLine("announcement: none (the discount server is not served)");
 		GameObject.Find("slBtn1_1").SendMessage("OnClick");
 		Host.Run(0.7f);
 		Print("level 1 clicked");

@@ -491,7 +491,7 @@ public class Common : MonoBehaviour {
 	}
 	
 	public void GetAnnouncementData(){
-		StartCoroutine(SetAnnouncementData("http://203.0.113.10/discount.json"));
+		StartCoroutine(SetAnnouncementData(PlayerPrefs.GetString("AnnouncementUrl", "http://203.0.113.10/discount.json")));
 	}
 	
 	
