@@ -149,14 +149,7 @@ public static class Scenes
 		RoleMapControl role = Add<RoleMapControl>("Role", panel);
 		role.scrollMap = page.scoreView.gameObject;
 		role.lightCircle = Make("LightCircle", panel);
-		WorldLockControl worldLock = Add<WorldLockControl>("worldlock2", panel);
-		worldLock.worldId = 2;
-		worldLock.unlockNum = 45;
-		worldLock.unlockStarLabel = Add<UILabel>("starLabel", worldLock.gameObject);
-		worldLock.unlockBtn = Make("unlockBtn", worldLock.gameObject);
-		worldLock.cloud = Add<Animator>("cloud", worldLock.gameObject).gameObject;
-		worldLock.lockItem = Add<Animator>("lockItem", worldLock.gameObject).gameObject;
-		worldLock.lockItem.GetComponent<Animator>().enabled = false;
+		WorldLock(panel, 2);
 		Button("BtnShopLife", panel, ShopLife);
 		Button("BtnShopDiamond", panel, ShopDiamond);
 		CurrencyLabels(panel);
@@ -173,7 +166,21 @@ public static class Scenes
 		Host.Prefab("Prefab/UI/UnlockPanel", unlock);
 	}
 
-	/// <summary>"slBtn1_N": SelectLevelBtnControl with its label, lock, back, stars and perfect mark.</summary>
+	/// <summary>"worldlockN": WorldLockControl asking for all three stars of the worlds before it.</summary>
+	public static WorldLockControl WorldLock(GameObject parent, int world)
+	{
+		WorldLockControl worldLock = Add<WorldLockControl>("worldlock" + world, parent);
+		worldLock.worldId = world;
+		worldLock.unlockNum = (world - 1) * 45;
+		worldLock.unlockStarLabel = Add<UILabel>("starLabel", worldLock.gameObject);
+		worldLock.unlockBtn = Make("unlockBtn", worldLock.gameObject);
+		worldLock.cloud = Add<Animator>("cloud", worldLock.gameObject).gameObject;
+		worldLock.lockItem = Add<Animator>("lockItem", worldLock.gameObject).gameObject;
+		worldLock.lockItem.GetComponent<Animator>().enabled = false;
+		return worldLock;
+	}
+
+	/// <summary>"slBtnW_N": SelectLevelBtnControl with its label, lock, back, stars and perfect mark.</summary>
 	public static SelectLevelBtnControl LevelButton(GameObject parent, int level, Vector2 position)
 	{
 		int world = (level - 1) / 15 + 1;

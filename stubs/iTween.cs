@@ -31,7 +31,7 @@ public class iTween : MonoBehaviour
 	void Update()
 	{
 		elapsed += Host.deltaTime;
-		if (elapsed >= duration)
+		if (elapsed >= duration - 1e-4f)
 		{
 			transform.position = shake ? from : to;
 			Destroy(this);
