@@ -19,6 +19,7 @@ public class UnityAdsControl : MonoBehaviour
 	}
 	
 	void Start () {
+        UIEventListener.Get(button).onClick = ButtonClick;
 	}
 
     void Update () {

@@ -38,6 +38,12 @@ public abstract class GameTest : IDisposable
 
 	protected static string Text(string name) { return Find(name).GetComponent<UILabel>().text; }
 
+	/// <summary>Whether a label shows the text.</summary>
+	protected static bool Shown(string text)
+	{
+		return System.Array.Exists(GameObject.FindObjectsOfType(typeof(UILabel)), l => ((UILabel)l).text == text);
+	}
+
 	/// <summary>Both objects are told of the collision, each with the other's collider.</summary>
 	protected static void Collide(GameObject a, GameObject b, Vector2 normal)
 	{

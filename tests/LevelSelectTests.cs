@@ -90,7 +90,7 @@ public class LevelSelectTests : GameTest
 		Click("slBtn1_4");
 		Host.Run(1);
 		Assert.Equal("LevelSelectScene", Application.loadedLevelName);
-		Assert.Contains("通关本幕，可开启钻石奖励关。", System.Array.ConvertAll(GameObject.FindObjectsOfType(typeof(UILabel)), l => ((UILabel)l).text));
+		Assert.True(Shown("通关本幕，可开启钻石奖励关。"));
 	}
 
 	[Fact]
