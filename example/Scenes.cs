@@ -16,10 +16,12 @@ public static class Scenes
 		Host.Scene("level_1", BuildLevel);
 	}
 
+	/// <summary>A new object, at its parent's origin when it has one.</summary>
 	public static GameObject Make(string name, GameObject parent = null)
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent.transform;
+		go.transform.localPosition = Vector3.zero;
 		return go;
 	}
 

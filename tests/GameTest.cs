@@ -47,8 +47,33 @@ public abstract class GameTest : IDisposable
 	/// <summary>Both objects are told of the collision, each with the other's collider.</summary>
 	protected static void Collide(GameObject a, GameObject b, Vector2 normal)
 	{
-		a.SendMessage("OnCollisionEnter2D", new Collision2D(b.GetComponent<Collider2D>(), normal));
-		b.SendMessage("OnCollisionEnter2D", new Collision2D(a.GetComponent<Collider2D>(), -normal));
+		a.SendMessage("OnCollisionEnter2D", new Collision2D(b.GetComponent<Collider2D>(), normal), SendMessageOptions.DontRequireReceiver);
+		b.SendMessage("OnCollisionEnter2D", new Collision2D(a.GetComponent<Collider2D>(), -normal), SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>level_1 with the first bullet ready.</summary>
+	protected static void Ready()
+	{
+		Load("level_1");
+		Host.Run(1.5f);
+	}
+
+	/// <summary>An object of the level with a collider, at (x, 0).</summary>
+	protected static GameObject Piece(string name, string tag, float x, params System.Type[] components)
+	{
+		GameObject go = Scenes.Make(name);
+		go.tag = tag;
+		go.transform.position = new Vector2(x, 0);
+		go.AddComponent<Collider2D>();
+		foreach (System.Type t in components) go.AddComponent(t);
+		return go;
+	}
+
+	/// <summary>Fires at the monster; the bullet in flight.</summary>
+	protected static GameObject Shoot()
+	{
+		Fire(Find("monster").transform.position);
+		return GameObject.FindWithTag("Bullet");
 	}
 
 	/// <summary>Presses and releases the pointer on a world point, a frame each.</summary>
