@@ -277,7 +277,7 @@ public static class Scenes
 		Board("Prefab/UI/LoseBoard", EndLoseReplayBtn, EndHome);
 		GameObject diamondBoard = Make("winBoardDiamond");
 		Add<UILabel>("LabelNum", diamondBoard);
-		Button("BtnHome", diamondBoard, DiamondLevelHome);
+		Button("BtnDiamondHome", diamondBoard, DiamondLevelHome);
 		Host.Prefab("Prefab/UI/winBoardDiamond", diamondBoard);
 		GameObject ensure = Make("EnsureWindow");
 		ShopItemControl buy = Item("BtnBuyBullet", ensure, 20, (int)defines.CurrencyType.diamond, 10, (int)defines.CurrencyType.bullet, 1);
@@ -295,6 +295,10 @@ public static class Scenes
 		GameObject unlockBoard = Make("UnLockLevelBoard");
 		unlockBoard.AddComponent<UnlockBoardControl>().lockBG = Make("lockBG", unlockBoard);
 		Host.Prefab("Prefab/UI/UnLockLevelBoard", unlockBoard);
+		GameObject effect = Make("unlockEffects");
+		effect.AddComponent<Animator>();
+		effect.AddComponent<AnimeOnce>();
+		Host.Prefab("Prefab/UI/unlockEffects", effect);
 		GameObject lockItem = Make("lockItem");
 		lockItem.AddComponent<Animator>();
 		lockItem.AddComponent<UnlockBtnControl>();
