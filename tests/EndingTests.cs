@@ -7,8 +7,8 @@ public class EndingTests : GameTest
 {
 	static void LoadAs(Action<GameControl> change)
 	{
-		Host.Scene("level_1", () => { Scenes.BuildLevel(); change(Find("Main Camera").GetComponent<GameControl>()); });
-		Ready();
+		LoadLevel("level_1", change);
+		Host.Run(1.5f);
 	}
 
 	static string Played(string clone) { return string.Join(",", Find(clone).GetComponentsInChildren<AudioSource>().SelectMany(a => a.Played).Select(c => c.name)); }

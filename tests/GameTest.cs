@@ -51,6 +51,13 @@ public abstract class GameTest : IDisposable
 		b.SendMessage("OnCollisionEnter2D", new Collision2D(a.GetComponent<Collider2D>(), -normal), SendMessageOptions.DontRequireReceiver);
 	}
 
+	/// <summary>Loads a level built as level_1 is, changed as given.</summary>
+	protected static void LoadLevel(string scene, System.Action<GameControl> change)
+	{
+		Host.Scene(scene, () => { Scenes.BuildLevel(); change(Find("Main Camera").GetComponent<GameControl>()); });
+		Load(scene);
+	}
+
 	/// <summary>level_1 with the first bullet ready.</summary>
 	protected static void Ready()
 	{

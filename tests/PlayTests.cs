@@ -5,15 +5,7 @@ using Xunit;
 
 public class PlayTests : GameTest
 {
-	static GameControl Game() { return Find("Main Camera").GetComponent<GameControl>(); }
-
 	static GameObject[] Icons() { return GameObject.FindObjectsOfType(typeof(BulletIconControl)).Select(i => ((Component)i).gameObject).ToArray(); }
-
-	static void LoadAs(string scene, Action<GameControl> change)
-	{
-		Host.Scene(scene, () => { Scenes.BuildLevel(); change(Game()); });
-		Load(scene);
-	}
 
 	[Fact]
 	public void LevelStartLaysOutTheHudAndReadiesTheFirstBullet()
@@ -38,7 +30,7 @@ public class PlayTests : GameTest
 	[Fact]
 	public void LevelFiveGivesThreeThrowItemsOnceAndThenRemovesItsTip()
 	{
-		LoadAs("level_5", g => Scenes.Make("TipItem"));
+		LoadLevel("level_5", g => Scenes.Make("TipItem"));
 		Assert.Equal(3, Common.instance.GetItemCount());
 		Load("level_5");
 		Host.Frame();
@@ -49,7 +41,7 @@ public class PlayTests : GameTest
 	[Fact]
 	public void ADiamondLevelHidesTheScoreAndItems()
 	{
-		LoadAs("level_1", g => g.isDiamondLevel = true);
+		LoadLevel("level_1", g => g.isDiamondLevel = true);
 		foreach (string name in new[] { "getScoreLabel", "levelProcessBar", "LevelLabel", "BtnReplay", "BtnItem1" }) Assert.Null(Find(name));
 	}
 

@@ -8,7 +8,6 @@ namespace UnityEngine
 	/// <summary>Orthographic; screen points follow from its position, orthographicSize and the Screen size.</summary>
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public Rect rect = new Rect(0, 0, 1, 1);
 

@@ -6,9 +6,9 @@ using System.Net.Http;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { WindowsEditor = 7, Android = 11 }
+	public enum RuntimePlatform { Android = 11 }
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class PlayerPrefs
 	{
@@ -20,7 +20,6 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetString(string key, string value) { values[key] = value; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
 	}
 
@@ -88,13 +87,11 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
-		public readonly string url;
 		public readonly string error;
 		public readonly byte[] bytes = new byte[0];
 
 		public WWW(string url)
 		{
-			this.url = url;
 			try
 			{
 				Uri uri = new Uri(url);

@@ -45,8 +45,6 @@ namespace UnityEngine
 		public static readonly List<string> Logs = new List<string>();
 		/// <summary>Debug.LogError lines and exceptions thrown by the scripts (logged, as the engine does).</summary>
 		public static readonly List<string> Errors = new List<string>();
-		/// <summary>Print the Debug lines to the console too.</summary>
-		public static bool Verbose;
 
 		static Host() { Screen.width = 800; Screen.height = 600; }
 
@@ -264,7 +262,7 @@ namespace UnityEngine
 			string line = kind + ": " + message;
 			Logs.Add(line);
 			if (kind == "error") Errors.Add(line);
-			if (Verbose || kind == "error") Console.Error.WriteLine(line);
+			if (kind == "error") Console.Error.WriteLine(line);
 		}
 
 		internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
