@@ -313,8 +313,10 @@ public static class Scenes
 		board.AddComponent<Animator>();
 		LevelClearControl clear = board.AddComponent<LevelClearControl>();
 		clear.levelNameLabel = Add<UILabel>("LevelName", board);
-		foreach (string sound in new string[] { "starSound", "winSound", "loseSound", "win3StarSound" })
-			typeof(LevelClearControl).GetField(sound).SetValue(clear, new AudioClip { name = sound });
+		clear.starSound = new AudioClip { name = "starSound" };
+		clear.winSound = new AudioClip { name = "winSound" };
+		clear.loseSound = new AudioClip { name = "loseSound" };
+		clear.win3StarSound = new AudioClip { name = "win3StarSound" };
 		Add<UILabel>("Score", board).gameObject.AddComponent<ScoreLabelControl>();
 		Button("Btn1", board, firstButton);
 		Button("Btn2", board, secondButton);

@@ -190,14 +190,14 @@ namespace UnityEngine
 		}
 
 		/// <summary>The live MonoBehaviours of the object and its children.</summary>
-		internal static List<MonoBehaviour> Behaviours(GameObject go, bool liveOnly)
+		internal static List<MonoBehaviour> Behaviours(GameObject go)
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			if (liveOnly && !IsLive(go)) return list;
+			if (!IsLive(go)) return list;
 			foreach (Component c in go.components)
 				if (c is MonoBehaviour && Object.Alive(c)) list.Add((MonoBehaviour)c);
 			foreach (Transform child in go.transform.children)
-				list.AddRange(Behaviours(child.gameObject, liveOnly));
+				list.AddRange(Behaviours(child.gameObject));
 			return list;
 		}
 
@@ -343,11 +343,7 @@ namespace UnityEngine
 				return;
 			}
 			foreach (Transform child in go.transform.children.ToArray()) Remove(child.gameObject, notify);
-			foreach (Component c in go.components)
-			{
-				if (notify && c is MonoBehaviour && ((MonoBehaviour)c).awoken) Call(c, "OnDestroy");
-				c.destroyed = true;
-			}
+			foreach (Component c in go.components.ToArray()) Remove(c, notify);
 			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 			go.destroyed = true;
 			objects.Remove(go);
@@ -363,7 +359,7 @@ namespace UnityEngine
 			copy.name = source.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields((Component)pair.Key, (Component)pair.Value, map);
-			foreach (MonoBehaviour mb in Behaviours(copy, true)) Wake(mb);
+			foreach (MonoBehaviour mb in Behaviours(copy)) Wake(mb);
 			return map[original];
 		}
 

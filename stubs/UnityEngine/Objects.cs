@@ -90,9 +90,9 @@ namespace UnityEngine
 		public void SetActive(bool value)
 		{
 			if (activeSelfFlag == value) return;
-			List<MonoBehaviour> before = Host.Behaviours(this, true);
+			List<MonoBehaviour> before = Host.Behaviours(this);
 			activeSelfFlag = value;
-			List<MonoBehaviour> after = Host.Behaviours(this, true);
+			List<MonoBehaviour> after = Host.Behaviours(this);
 			foreach (MonoBehaviour mb in after)
 				if (!before.Contains(mb)) Host.Wake(mb);
 			foreach (MonoBehaviour mb in before)
