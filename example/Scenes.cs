@@ -5,7 +5,7 @@ using UnityEngine;
 public static class Scenes
 {
 	// ButtonControl's button types
-	public const int ReplayBtn = 0, HomeBtn = 1, NextBtn = 2, StartGameBtn = 3, ShopLife = 7, ShopDiamond = 8, UnlockWorld = 10,
+	public const int ReplayBtn = 0, HomeBtn = 1, NextBtn = 2, StartGameBtn = 3, ShopLife = 7, ShopDiamond = 8, CloseObj = 9, UnlockWorld = 10,
 		UnlockWorldAll = 11, UseThrowBullet = 12, Announcement = 13, AnnouncementBuy = 14, EndReplayBtn = 15, EndHome = 16,
 		CloseAddBullet = 17, DiamondLevelHome = 18, EndLoseReplayBtn = 19;
 
@@ -115,7 +115,8 @@ public static class Scenes
 		return item;
 	}
 
-	/// <summary>The start page: StartPageControl with its buttons, the story and the start animation.</summary>
+	/// <summary>The start page: StartPageControl with its buttons, the story and the start animation; the help window
+	/// closes with its close button.</summary>
 	public static void BuildStart()
 	{
 		GameObject panel = Cameras("UI Root").transform.Find("Panel").gameObject;
@@ -133,10 +134,14 @@ public static class Scenes
 		page.startObject = Add<Animator>("StartAnime", panel).gameObject;
 		Make("UmengManager").AddComponent<UmengManager>();
 		YesOrNoWindow("Prefab/UI/pub_YesOrNoWindowNew");
+		GameObject help = Make("Help");
+		Add<CloseButtonControl>("BtnClose", help).CloseObject = help;
+		Host.Prefab("Prefab/UI/Help", help);
 	}
 
 	/// <summary>The level select: the page, buttons for levels 1 and 2 in the scroll view, the role marker, the lock
-	/// of world 2, shop buttons and currency labels.</summary>
+	/// of world 2, shop buttons, currency labels and the Unity Ads button; the announcement and unlock panels close with
+	/// their close buttons.</summary>
 	public static void BuildLevelSelect()
 	{
 		GameObject panel = Cameras("UI Root").transform.Find("Panel").gameObject;
@@ -155,16 +160,19 @@ public static class Scenes
 		Button("BtnShopLife", panel, ShopLife);
 		Button("BtnShopDiamond", panel, ShopDiamond);
 		CurrencyLabels(panel);
+		Add<UnityAdsControl>("UnityAds", panel).button = Make("BtnUnityAds", panel);
 		InfoWindow();
 		ShopWindow();
 		GameObject anno = Make("Announcement");
 		AnnouncementControl announcement = anno.AddComponent<AnnouncementControl>();
 		announcement.announcementImg = Add<UI2DSprite>("Image", anno).gameObject;
 		Button("BtnBuy", anno, AnnouncementBuy, anno);
+		Button("BtnClose", anno, CloseObj, anno);
 		Host.Prefab("Prefab/UI/Announcement", anno);
 		GameObject unlock = Make("UnlockPanel");
 		Button("BtnUnlockWorld", unlock, UnlockWorld, unlock);
 		Button("BtnUnlockAll", unlock, UnlockWorldAll, unlock);
+		Button("BtnClose", unlock, CloseObj, unlock);
 		Host.Prefab("Prefab/UI/UnlockPanel", unlock);
 	}
 
@@ -295,14 +303,36 @@ public static class Scenes
 		GameObject unlockBoard = Make("UnLockLevelBoard");
 		unlockBoard.AddComponent<UnlockBoardControl>().lockBG = Make("lockBG", unlockBoard);
 		Host.Prefab("Prefab/UI/UnLockLevelBoard", unlockBoard);
-		GameObject effect = Make("unlockEffects");
-		effect.AddComponent<Animator>();
-		effect.AddComponent<AnimeOnce>();
-		Host.Prefab("Prefab/UI/unlockEffects", effect);
+		OneShot<AnimeOnce>("Prefab/UI/unlockEffects");
 		GameObject lockItem = Make("lockItem");
 		lockItem.AddComponent<Animator>();
 		lockItem.AddComponent<UnlockBtnControl>();
 		Host.Prefab("Prefab/UI/lockItem", lockItem);
+		OneShot<BombAnimeControl>("Prefab/sugarbom");
+		OneShot<UnlockAnimeOnce>("Prefab/UI/useLife");
+		Particle("Prefab/Particle/starParticle");
+		Particle("Prefab/Particle/ParticleDieOrange");
+	}
+
+	/// <summary>An animation that removes its object once it has played.</summary>
+	static void OneShot<T>(string path) where T : Component
+	{
+		GameObject go = Make(path.Substring(path.LastIndexOf('/') + 1));
+		go.AddComponent<Animator>();
+		go.AddComponent<T>();
+		Host.Prefab(path, go);
+	}
+
+	/// <summary>A particle system drawn on the "Effect" sorting layer, order 10.</summary>
+	static void Particle(string path)
+	{
+		GameObject go = Make(path.Substring(path.LastIndexOf('/') + 1));
+		go.AddComponent<ParticleSystem>();
+		go.AddComponent<Renderer>();
+		ParticleSortingLayerFix fix = go.AddComponent<ParticleSortingLayerFix>();
+		fix.particleSortingLayerName = "Effect";
+		fix.particleSortingOrder = 10;
+		Host.Prefab(path, go);
 	}
 
 	/// <summary>A results board: its animation, LevelClearControl with the level name, the score label and two

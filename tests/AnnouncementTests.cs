@@ -79,6 +79,11 @@ public class AnnouncementTests : GameTest, IDisposable
 		Announce(1, now + 3600);
 		Load("LevelSelectScene");
 		Click("BtnAnnouncement");
+		Host.Frame();
+		Click("BtnClose");
+		Host.Frame();
+		Assert.Null(Find("Announcement(Clone)"));
+		Click("BtnAnnouncement");
 		Host.Run(0.1f);
 		Sprite image = Find("Image").GetComponent<UI2DSprite>().sprite2D;
 		Assert.Equal(320, image.texture.width);

@@ -29,6 +29,10 @@ public class EndingTests : GameTest
 		LoadAs(g => { g.star3Score = 5000; g.UnlockLevelName = "level_9"; });
 		Collide(Shoot(), Find("monster"), Vector2.up);
 		Host.Frame();
+		Renderer particle = Find("ParticleDieOrange(Clone)").GetComponent<Renderer>();
+		Assert.Equal("Effect", particle.sortingLayerName);
+		Assert.Equal(10, particle.sortingOrder);
+		Assert.Equal(Find("Panel").transform, Find("starParticle(Clone)").transform.parent);
 		LevelScoreProcessControl bar = Find("levelProcessBar").GetComponent<LevelScoreProcessControl>();
 		Assert.Equal("scoreBarStar", bar.star1.GetComponent<Animator>().PlayingState);
 		Assert.Equal("", bar.star2.GetComponent<Animator>().PlayingState);
@@ -173,21 +177,13 @@ public class EndingTests : GameTest
 	}
 
 	[Fact]
-	public void CloseAndAddBulletButtons()
+	public void TheAddBulletButtonOffersABullet()
 	{
 		Ready();
-		GameObject window = Scenes.Make("window");
-		Scenes.Button("closeObj", window, 9, window);
 		Scenes.Button("add", Find("Panel"), 6);
-		GameObject other = Scenes.Make("other");
-		Scenes.Add<CloseButtonControl>("close", other).CloseObject = other;
-		GameControl.isWindowOpen = true;
 		Host.Frame();
-		Click("closeObj");
 		Click("add");
-		Click("close");
 		Host.Frame();
-		Assert.False(window || other || GameControl.isWindowOpen || Common.instance.getInUIPress());
 		Assert.NotNull(Find("EnsureWindow(Clone)"));
 	}
 
@@ -276,6 +272,7 @@ public class EndingTests : GameTest
 		{
 			locks[taps].gameObject.SendMessage("OnClick");
 			Assert.Contains(locks[taps++].GetComponent<Animator>().PlayingState, new[] { "lock_L", "lock_C", "lock_R" });
+			Assert.Equal(Find("Panel").transform, Find("useLife(Clone)").transform.parent);
 			Host.Frame();
 		}
 		Assert.InRange(taps, 1, 6);
@@ -285,6 +282,6 @@ public class EndingTests : GameTest
 		Assert.NotNull(Find("unlockEffects(Clone)"));
 		Host.Run(1.1f);
 		Assert.False(Common.instance.getUnlockBoard());
-		Assert.Null(Find("unlockEffects(Clone)"));
+		Assert.False(Find("unlockEffects(Clone)") || Find("useLife(Clone)"));
 	}
 }

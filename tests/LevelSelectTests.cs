@@ -185,7 +185,11 @@ public class LevelSelectTests : GameTest
 		Host.Run(0.1f);
 		Assert.Contains("BuyItem", Host.AndroidCalls);
 		Assert.Equal(0, Common.instance.GetWorldUnlock(2));
-		Assert.NotNull(Find("UnlockPanel(Clone)"));
+		Click("BtnClose");
+		Host.Frame();
+		Assert.Null(Find("UnlockPanel(Clone)"));
+		Click("unlockBtn");
+		Host.Frame();
 		Host.PayResult = 1;
 		Click(button);
 		Host.Run(0.1f);

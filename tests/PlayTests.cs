@@ -165,11 +165,14 @@ public class PlayTests : GameTest
 		Collide(bomb, bullet, Vector2.up);
 		Host.Frame();
 		Assert.False(bomb || Find("monster"));
+		GameObject blast = Find("sugarbom(Clone)"), points = Find("scoreObj(Clone)");
+		Assert.True(blast && points);
 		Assert.Equal("1100", Text("getScoreLabel"));
 		Assert.True(body.GetComponent<Rigidbody2D>().velocity.x < 0);
 		Assert.Equal("bombFlicker", next.GetComponent<Animator>().PlayingState);
 		Host.Run(1.4f);
 		Assert.True(next);
+		Assert.False(blast || points);
 		Host.Run(0.1f);
 		Assert.False(next);
 	}

@@ -36,41 +36,6 @@ public class SessionTests : GameTest
 	}
 
 	[Fact]
-	public void OneShotAnimationsRemoveTheirObjectOnceTheyHavePlayed()
-	{
-		Load("level_1");
-		GameObject[] shots = { Scenes.Make("a"), Scenes.Make("b"), Scenes.Make("c") };
-		System.Type[] types = { typeof(ScoreAnimeControl), typeof(UnlockAnimeOnce), typeof(BombAnimeControl) };
-		for (int i = 0; i < 3; i++)
-		{
-			shots[i].AddComponent<Animator>();
-			shots[i].AddComponent(types[i]);
-		}
-		Host.Run(0.9f);
-		Assert.True(shots[0] && shots[1] && shots[2]);
-		Host.Run(0.2f);
-		Assert.False(shots[0] || shots[1] || shots[2]);
-	}
-
-	[Fact]
-	public void ParticlesGoOnTheirSortingLayer()
-	{
-		Host.Scene("fx", () =>
-		{
-			GameObject fx = Scenes.Make("fx");
-			fx.AddComponent<ParticleSystem>();
-			fx.AddComponent<Renderer>();
-			ParticleSortingLayerFix fix = fx.AddComponent<ParticleSortingLayerFix>();
-			fix.particleSortingLayerName = "Front";
-			fix.particleSortingOrder = 5;
-		});
-		Load("fx");
-		Renderer renderer = Find("fx").GetComponent<Renderer>();
-		Assert.Equal("Front", renderer.sortingLayerName);
-		Assert.Equal(5, renderer.sortingOrder);
-	}
-
-	[Fact]
 	public void TheViewportCameraFitsBetweenItsMarkersAsTheMainCameraSeesThem()
 	{
 		Host.Scene("view", () =>

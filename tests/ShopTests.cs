@@ -149,10 +149,9 @@ public class ShopTests : GameTest
 	[Fact]
 	public void TheUnityAdsButtonShowsAReadyAdAndLogsTheResult()
 	{
-		Host.Scene("ads", () => Scenes.Add<UnityAdsControl>("Ads", null).button = Scenes.Make("BtnAd"));
-		Load("ads");
+		Load("LevelSelectScene");
 		Host.Frame();
-		Click("BtnAd");
+		Click("BtnUnityAds");
 		Assert.Contains("log: Finished", Host.Logs);
 	}
 }

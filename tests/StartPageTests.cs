@@ -97,6 +97,11 @@ public class StartPageTests : GameTest
 		Click("BtnMore");
 		Host.Frame();
 		Assert.NotNull(Find("Help(Clone)"));
+		GameControl.isWindowOpen = true;
+		Common.instance.setInUIPress(true);
+		Click("BtnClose");
+		Host.Frame();
+		Assert.False(Find("Help(Clone)") || GameControl.isWindowOpen || Common.instance.getInUIPress());
 		Click("BtnMoreGame");
 		Assert.Contains("getMoreGame", Host.AndroidCalls);
 	}
