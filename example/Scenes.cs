@@ -25,6 +25,9 @@ public static class Scenes
 		return go;
 	}
 
+	/// <summary>The root of the prefab at a Resources path, named after the path's last part.</summary>
+	static GameObject PrefabRoot(string path) { return Make(path.Substring(path.LastIndexOf('/') + 1)); }
+
 	public static T Add<T>(string name, GameObject parent) where T : Component { return Make(name, parent).AddComponent<T>(); }
 
 	public static ButtonControl Button(string name, GameObject parent, int type, GameObject closeObj = null)
@@ -70,7 +73,7 @@ public static class Scenes
 	/// <summary>A YesOrNoWindowControl window with its three labels and two buttons.</summary>
 	static void YesOrNoWindow(string path)
 	{
-		GameObject root = Make(path.Substring(path.LastIndexOf('/') + 1));
+		GameObject root = PrefabRoot(path);
 		YesOrNoWindowControl w = root.AddComponent<YesOrNoWindowControl>();
 		w.infoDesc = Add<UILabel>("info", root);
 		w.yesBtn = Make("yes", root);
@@ -317,7 +320,7 @@ public static class Scenes
 	/// <summary>An animation that removes its object once it has played.</summary>
 	static void OneShot<T>(string path) where T : Component
 	{
-		GameObject go = Make(path.Substring(path.LastIndexOf('/') + 1));
+		GameObject go = PrefabRoot(path);
 		go.AddComponent<Animator>();
 		go.AddComponent<T>();
 		Host.Prefab(path, go);
@@ -326,7 +329,7 @@ public static class Scenes
 	/// <summary>A particle system drawn on the "Effect" sorting layer, order 10.</summary>
 	static void Particle(string path)
 	{
-		GameObject go = Make(path.Substring(path.LastIndexOf('/') + 1));
+		GameObject go = PrefabRoot(path);
 		go.AddComponent<ParticleSystem>();
 		go.AddComponent<Renderer>();
 		ParticleSortingLayerFix fix = go.AddComponent<ParticleSortingLayerFix>();
@@ -339,7 +342,7 @@ public static class Scenes
 	/// buttons.</summary>
 	static void Board(string path, int firstButton, int secondButton)
 	{
-		GameObject board = Make(path.Substring(path.LastIndexOf('/') + 1));
+		GameObject board = PrefabRoot(path);
 		board.AddComponent<Animator>();
 		LevelClearControl clear = board.AddComponent<LevelClearControl>();
 		clear.levelNameLabel = Add<UILabel>("LevelName", board);
