@@ -261,8 +261,9 @@ namespace UnityEngine
 		{
 			string line = kind + ": " + message;
 			Logs.Add(line);
-			if (kind == "error") Errors.Add(line);
-			if (kind == "error") Console.Error.WriteLine(line);
+			if (kind != "error") return;
+			Errors.Add(line);
+			Console.Error.WriteLine(line);
 		}
 
 		internal static void AddInvoke(MonoBehaviour target, string method, float delay, float repeat)
