@@ -177,15 +177,17 @@ namespace UnityEngine
 
 		public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore)
 		{
-			ignored.RemoveAll(p => (p[0] == collider1 && p[1] == collider2) || (p[0] == collider2 && p[1] == collider1));
+			ignored.RemoveAll(p => IsPair(p, collider1, collider2));
 			if (ignore) ignored.Add(new Collider2D[] { collider1, collider2 });
 		}
 
 		/// <summary>Host side: whether the pair was told to ignore each other.</summary>
 		public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2)
 		{
-			return ignored.Exists(p => (p[0] == collider1 && p[1] == collider2) || (p[0] == collider2 && p[1] == collider1));
+			return ignored.Exists(p => IsPair(p, collider1, collider2));
 		}
+
+		static bool IsPair(Collider2D[] pair, Collider2D a, Collider2D b) { return (pair[0] == a && pair[1] == b) || (pair[0] == b && pair[1] == a); }
 
 		internal static void Clear() { ignored.Clear(); }
 	}
