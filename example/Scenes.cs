@@ -62,11 +62,12 @@ public static class Scenes
 		Add<UILabel>("LifeTimerLabel", panel).gameObject.AddComponent<LifeTimerLabelControl>();
 	}
 
-	/// <summary>Prefab/UI/pub_InfoWindow: a label.</summary>
+	/// <summary>Prefab/UI/pub_InfoWindow: a label and its close button.</summary>
 	static void InfoWindow()
 	{
 		GameObject info = Make("pub_InfoWindow");
 		Add<UILabel>("Label", info);
+		Add<CloseButtonControl>("BtnClose", info).CloseObject = info;
 		Host.Prefab("Prefab/UI/pub_InfoWindow", info);
 	}
 
@@ -298,6 +299,7 @@ public static class Scenes
 		GameObject buyItem = Make("pub_EnsureWindow");
 		EndureWindowControl endure = buyItem.AddComponent<EndureWindowControl>();
 		endure.button = Make("BtnBuy", buyItem);
+		Add<CloseButtonControl>("BtnClose", buyItem).CloseObject = buyItem;
 		Host.Prefab("Prefab/UI/pub_EnsureWindow", buyItem);
 		YesOrNoWindow("Prefab/UI/pub_YesOrNoWindow");
 		YesOrNoWindow("Prefab/UI/pub_ReplayWindow");

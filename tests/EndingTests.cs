@@ -228,10 +228,26 @@ public class EndingTests : GameTest
 			Host.Frame();
 			Assert.False(GameControl.isWindowOpen);
 			Assert.Null(Find("pub_EnsureWindow(Clone)"));
-			Common.instance.SetItemCount(Common.instance.GetItemCount() - 3);
+			Common.instance.SetItemCount(0);
 		}
 		Assert.True(Shown("购买成功，穿透弹+3个。") && Shown("钻石数量不足。"));
 		Assert.Equal(9, Common.instance.getDiamond());
+		for (int i = 0; i < 2; i++)
+		{
+			Find("pub_InfoWindow(Clone)").transform.Find("BtnClose").gameObject.SendMessage("OnClick");
+			Host.Frame();
+		}
+		Assert.Null(Find("pub_InfoWindow(Clone)"));
+		Click("BtnItem1");
+		Host.Frame();
+		Fire(Find("monster").transform.position);
+		Assert.Equal(Vector2.zero, GameObject.FindWithTag("Bullet").GetComponent<Rigidbody2D>().velocity);
+		Find("pub_EnsureWindow(Clone)").transform.Find("BtnClose").gameObject.SendMessage("OnClick");
+		Host.Frame();
+		Assert.False(Find("pub_EnsureWindow(Clone)") || GameControl.isWindowOpen);
+		Assert.Equal(0, Common.instance.GetItemCount());
+		Assert.Equal(9, Common.instance.getDiamond());
+		Assert.True(Shoot().GetComponent<Rigidbody2D>().velocity.x > 0);
 	}
 
 	[Fact]
