@@ -234,7 +234,7 @@ public class EndingTests : GameTest
 		Assert.Equal(9, Common.instance.getDiamond());
 		for (int i = 0; i < 2; i++)
 		{
-			Find("pub_InfoWindow(Clone)").transform.Find("BtnClose").gameObject.SendMessage("OnClick");
+			Click("BtnClose");
 			Host.Frame();
 		}
 		Assert.Null(Find("pub_InfoWindow(Clone)"));
@@ -242,7 +242,7 @@ public class EndingTests : GameTest
 		Host.Frame();
 		Fire(Find("monster").transform.position);
 		Assert.Equal(Vector2.zero, GameObject.FindWithTag("Bullet").GetComponent<Rigidbody2D>().velocity);
-		Find("pub_EnsureWindow(Clone)").transform.Find("BtnClose").gameObject.SendMessage("OnClick");
+		Click("BtnClose");
 		Host.Frame();
 		Assert.False(Find("pub_EnsureWindow(Clone)") || GameControl.isWindowOpen);
 		Assert.Equal(0, Common.instance.GetItemCount());
