@@ -86,6 +86,9 @@ public class GameTimer : MonoBehaviour {
 		}else if(curLifeCount<Common.instance.GetLifeMaxCount()){
 			Common.instance.setLife(Common.instance.GetLifeMaxCount());
 		}
+		//记下这次恢复的时间，之后的恢复从这里算起
+		Common.instance.SetTimeStamp();
+		Common.instance.SetTimeLife(timeLeft);
 		
 	}
 

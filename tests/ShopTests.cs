@@ -41,9 +41,12 @@ public class ShopTests : GameTest
 	[Fact]
 	public void TheTimeAwayIsCreditedUpToTheLimit()
 	{
+		Load("LevelSelectScene");
 		Return(0, 700, 300);
 		Assert.Equal(2, Common.instance.getLife());
 		Assert.Equal(200, GameTimer.instance.getLifeTime());
+		Host.Focus(true);
+		Assert.Equal(2, Common.instance.getLife());
 		Return(4, 700, 300);
 		Assert.Equal(5, Common.instance.getLife());
 	}
