@@ -35,7 +35,7 @@ public class AnnouncementControl : MonoBehaviour {
 			//为Image设置背景图片
 			sprite.sprite2D = s;
 			
-			www.Dispose();
 		}
+		www.Dispose();
 	}
 }

@@ -94,6 +94,7 @@ public class BombControl : MonoBehaviour
 
 	private void DelayBomb()
 	{
+		this.canBomb = false;
 		// Invoked by name, so renaming Bomb breaks the chain.
 		base.Invoke("Bomb", this.delayTime);
 	}

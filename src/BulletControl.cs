@@ -328,7 +328,7 @@ public class BulletControl : MonoBehaviour {
 		switch (hitType) 
 		{
 		case "Monster":
-			int monIndex = Random.Range(0,3);
+			int monIndex = Random.Range(0,sndMonDie.Length);
 
 			audioSource.PlayOneShot (sndMonDie[monIndex]);
 			break;

@@ -514,8 +514,8 @@ public class Common : MonoBehaviour {
 				announcementData.DiscountDic.Add((int)diccountItem["id"],(int)diccountItem["price"]);
 			}
 			
-			www.Dispose(); 
 		}
+		www.Dispose(); 
 	}
 	
 	public void DoBilling(string index)

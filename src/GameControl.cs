@@ -444,6 +444,7 @@ public class GameControl : MonoBehaviour {
 			unlockEffect.transform.parent = GameObject.Find("Panel").transform;
 			unlockEffect.transform.position = GameObject.Find("Panel").transform.position;
 			unlockEffect.transform.localScale = Vector3.one;
+			return;
 		}
 		lockRemain--;
 		if (lockRemain <= 0) {
