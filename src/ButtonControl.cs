@@ -157,7 +157,7 @@ public class ButtonControl : MonoBehaviour
 			Destroy(closeObj);
 			break;
 		case ButtonType.EndReplayBtn:
-			if (Common.instance.getLife() >= 1) {
+			if (Common.instance.getLife() >= 1 && Common.instance.GetIsInfiniteLife() != defines.IsInfiniteState.IsInfinite) {
 				Common.instance.setLife(Common.instance.getLife() - 1);
 				Application.LoadLevel(Application.loadedLevelName);
 			} else if (Common.instance.GetIsInfiniteLife() == defines.IsInfiniteState.IsInfinite) {

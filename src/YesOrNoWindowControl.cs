@@ -59,9 +59,8 @@ public class YesOrNoWindowControl : MonoBehaviour
                 Application.LoadLevel("LevelSelectScene");
                 break;
             case 1:
-                // A life is spent whenever one is available. Infinite life is checked only when
-                // lives are below 1.
-                if (Common.instance.getLife() >= 1)
+                // A life is spent when one is available, unless infinite life is set.
+                if (Common.instance.getLife() >= 1 && Common.instance.GetIsInfiniteLife() != 1)
                 {
                     Common.instance.setLife(Common.instance.getLife() - 1);
                     Application.LoadLevel(Application.loadedLevelName);

@@ -134,6 +134,14 @@ public class EndingTests : GameTest
 		Host.Frame();
 		Assert.Equal(1, Common.instance.getLife());
 		Assert.Null(Find("pub_ReplayWindow(Clone)"));
+		Common.instance.SetIsInfiniteLife(1);
+		Host.Run(1.5f);
+		Click("BtnReplay");
+		Host.Frame();
+		Click("yes");
+		Host.Frame();
+		Assert.Equal(1, Common.instance.getLife());
+		Assert.Null(Find("pub_ReplayWindow(Clone)"));
 	}
 
 	[Fact]
@@ -163,9 +171,11 @@ public class EndingTests : GameTest
 	[InlineData(Scenes.EndLoseReplayBtn, "level_1", 5)]
 	[InlineData(Scenes.EndHome, "LevelSelectScene", 5)]
 	[InlineData(Scenes.NextBtn, "LevelSelectScene", 5)]
-	public void ResultBoardButtons(int type, string scene, int lives)
+	[InlineData(Scenes.EndReplayBtn, "level_1", 5, 1)]
+	public void ResultBoardButtons(int type, string scene, int lives, int infinite = 0)
 	{
 		Ready();
+		Common.instance.SetIsInfiniteLife(infinite);
 		Scenes.Button("end", Find("Panel"), type);
 		Host.Frame();
 		Click("end");
