@@ -125,23 +125,18 @@ public class EndingTests : GameTest
 		Click("yes");
 		Host.Frame();
 		Assert.Null(Find("pub_ReplayWindow(Clone)"));
-		Common.instance.SetIsInfiniteLife(0);
 		Common.instance.setLife(2);
-		Host.Run(1.5f);
-		Click("BtnReplay");
-		Host.Frame();
-		Click("yes");
-		Host.Frame();
-		Assert.Equal(1, Common.instance.getLife());
-		Assert.Null(Find("pub_ReplayWindow(Clone)"));
-		Common.instance.SetIsInfiniteLife(1);
-		Host.Run(1.5f);
-		Click("BtnReplay");
-		Host.Frame();
-		Click("yes");
-		Host.Frame();
-		Assert.Equal(1, Common.instance.getLife());
-		Assert.Null(Find("pub_ReplayWindow(Clone)"));
+		foreach (int infinite in new[] { 0, 1 })
+		{
+			Common.instance.SetIsInfiniteLife(infinite);
+			Host.Run(1.5f);
+			Click("BtnReplay");
+			Host.Frame();
+			Click("yes");
+			Host.Frame();
+			Assert.Equal(1, Common.instance.getLife());
+			Assert.Null(Find("pub_ReplayWindow(Clone)"));
+		}
 	}
 
 	[Fact]
