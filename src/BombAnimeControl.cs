@@ -1,25 +1,20 @@
-using System;
 using UnityEngine;
 
 public class BombAnimeControl : MonoBehaviour
 {
 	private Animator animator;
 
-	public BombAnimeControl()
-	{
-	}
-
 	private void Start()
 	{
-		this.animator = base.GetComponent<Animator>();
+		animator = GetComponent<Animator>();
 	}
 
 	private void Update()
 	{
 		// Removes the object once layer 0's current state completes one play.
-		if (this.animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f)
+		if (animator.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 }

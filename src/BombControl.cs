@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class BombControl : MonoBehaviour
@@ -11,46 +10,42 @@ public class BombControl : MonoBehaviour
 
 	public float delayTime = 1.5f;
 
-	public BombControl()
-	{
-	}
-
 	private void Bomb()
 	{
 		// Cleared first so neighbouring bombs that catch this one in their radius do not schedule
 		// it again.
-		this.canBomb = false;
-		ScoreControl component = base.GetComponent<ScoreControl>();
+		canBomb = false;
+		ScoreControl component = GetComponent<ScoreControl>();
 		if (component != null)
 		{
-			component.CalcScore(base.gameObject, true);
+			component.CalcScore(gameObject, true);
 		}
-		Vector2 vector2 = base.gameObject.transform.position;
-		Collider2D[] collider2DArray = Physics2D.OverlapCircleAll(vector2, this.radius);
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefab/sugarbom"));
-		gameObject.transform.position = vector2;
-		foreach (Collider2D collider2D in collider2DArray)
+		Vector2 explosionPos = gameObject.transform.position;
+		Collider2D[] colliders = Physics2D.OverlapCircleAll(explosionPos, radius);
+		GameObject explosion = (GameObject)Instantiate(Resources.Load("Prefab/sugarbom"));
+		explosion.transform.position = explosionPos;
+		foreach (Collider2D hit in colliders)
 		{
 			// Unity's null check also skips colliders already destroyed.
-			if (!collider2D)
+			if (!hit)
 			{
 				continue;
 			}
-			if (collider2D.rigidbody2D)
+			if (hit.rigidbody2D)
 			{
-				collider2D.rigidbody2D.AddExplosionForce(this.power, vector2, this.radius);
+				hit.rigidbody2D.AddExplosionForce(power, explosionPos, radius);
 			}
-			if (collider2D.name == "monBoom" || collider2D.tag == "Bomb")
+			if (hit.name == "monBoom" || hit.tag == "Bomb")
 			{
-				BombControl bombControl = collider2D.gameObject.GetComponent<BombControl>();
-				Animator animator = collider2D.gameObject.GetComponent<Animator>();
+				BombControl bombControl = hit.gameObject.GetComponent<BombControl>();
+				Animator animator = hit.gameObject.GetComponent<Animator>();
 				if (animator)
 				{
-					if (collider2D.tag == "Bomb")
+					if (hit.tag == "Bomb")
 					{
 						animator.Play("bombFlicker");
 					}
-					if (collider2D.name == "monBoom")
+					if (hit.name == "monBoom")
 					{
 						animator.Play("monsterBombFlicker");
 					}
@@ -63,56 +58,56 @@ public class BombControl : MonoBehaviour
 				}
 			}
 			// Other monsters in range score with this bomb as the source.
-			if (collider2D.tag == "Monster" && collider2D.gameObject != base.gameObject && collider2D.name != "monBoom")
+			if (hit.tag == "Monster" && hit.gameObject != gameObject && hit.name != "monBoom")
 			{
-				ScoreControl scoreControl = collider2D.gameObject.GetComponent<ScoreControl>();
+				ScoreControl scoreControl = hit.gameObject.GetComponent<ScoreControl>();
 				if (scoreControl)
 				{
-					scoreControl.CalcScore(base.gameObject, true);
+					scoreControl.CalcScore(gameObject, true);
 				}
 			}
 		}
 		iTween.ShakePosition(GameObject.FindWithTag("MainCamera"), new Vector3(0.2f, 0.2f, 0.2f), 0.5f);
 		// Monster-tagged bombs are destroyed here only when they have no ScoreControl.
-		if (base.tag != "Monster")
+		if (tag != "Monster")
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 		else
 		{
-			ScoreControl component1 = base.gameObject.GetComponent<ScoreControl>();
+			ScoreControl component1 = gameObject.GetComponent<ScoreControl>();
 			if (component1)
 			{
-				component1.CalcScore(base.gameObject, true);
+				component1.CalcScore(gameObject, true);
 			}
 			else
 			{
-				UnityEngine.Object.Destroy(base.gameObject);
+				Destroy(gameObject);
 			}
 		}
 	}
 
 	private void DelayBomb()
 	{
-		this.canBomb = false;
+		canBomb = false;
 		// Invoked by name, so renaming Bomb breaks the chain.
-		base.Invoke("Bomb", this.delayTime);
+		Invoke("Bomb", delayTime);
 	}
 
 	private void OnCollisionEnter2D(Collision2D collisionInfo)
 	{
-		Debug.Log(string.Concat("碰撞到的物体的名字是：", collisionInfo.gameObject.name));
+		Debug.Log("碰撞到的物体的名字是：" + collisionInfo.gameObject.name);
 		// Bomb-tagged objects explode only when hit by a Bullet; any other tag explodes on any
 		// collision.
-		if (base.tag != "Bomb" || !(collisionInfo.gameObject.tag != "Bullet"))
+		if (tag != "Bomb" || collisionInfo.gameObject.tag == "Bullet")
 		{
-			this.Bomb();
+			Bomb();
 		}
 	}
 
 	private void Start()
 	{
-		this.canBomb = true;
+		canBomb = true;
 	}
 
 	private void Update()
