@@ -160,7 +160,7 @@ public class BulletControl : MonoBehaviour {
 			
 			Vector2 explosionPos=collisionInfo.transform.position;
 			Collider2D[] colliders=Physics2D.OverlapCircleAll(explosionPos,radius);
-			GameObject boboom=(GameObject)Instantiate(Resources.Load("Prefab/sugarbom"),explosionPos,collisionInfo.transform.rotation);
+			Instantiate(Resources.Load("Prefab/sugarbom"),explosionPos,collisionInfo.transform.rotation);
 			
 			
 			foreach(Collider2D hit in colliders){

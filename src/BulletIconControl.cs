@@ -21,7 +21,7 @@ public class BulletIconControl : MonoBehaviour {
 	}
 	
 	public void CalcScore(int score) {
-		Vector2 worldPos = (Vector2)gameObject.transform.position;
+		Vector2 worldPos = gameObject.transform.position;
 		Vector2 localPos = GameObject.Find("Panel").transform.InverseTransformPoint(worldPos);
 		GameObject perScore = (GameObject)Instantiate(Resources.Load ("Prefab/scoreObj"));
 		UILabel label = perScore.GetComponentInChildren<UILabel>();

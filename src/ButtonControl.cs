@@ -114,7 +114,7 @@ public class ButtonControl : MonoBehaviour
 			if (Common.instance.getShopOpen()) {
 				return;
 			}
-			GameObject shopLifeObj = NGUITools.AddChild(GameObject.Find("Panel"), (GameObject)Resources.Load ("Prefab/UI/ShopWindow"));
+			NGUITools.AddChild(GameObject.Find("Panel"), (GameObject)Resources.Load ("Prefab/UI/ShopWindow"));
 			Common.instance.setShopOpen(true);
 			Umeng.Analytics.Event ("EnterShop", "life");
 			break;
@@ -150,10 +150,10 @@ public class ButtonControl : MonoBehaviour
 			Umeng.Analytics.Event ("ItemUse");
 			break;
 		case ButtonType.Announcement:
-			GameObject anno = NGUITools.AddChild(GameObject.Find("Panel"), (GameObject)Resources.Load ("Prefab/UI/Announcement"));
+			NGUITools.AddChild(GameObject.Find("Panel"), (GameObject)Resources.Load ("Prefab/UI/Announcement"));
 			break;
 		case ButtonType.AnnouncementBuy:
-			GameObject shopDiamondObj2 = NGUITools.AddChild(GameObject.Find("Panel"), (GameObject)Resources.Load ("Prefab/UI/ShopWindow"));
+			NGUITools.AddChild(GameObject.Find("Panel"), (GameObject)Resources.Load ("Prefab/UI/ShopWindow"));
 			Destroy(closeObj);
 			break;
 		case ButtonType.EndReplayBtn:

@@ -386,7 +386,7 @@ public class GameControl : MonoBehaviour {
 	}
 
 	void openShop(){
-		GameObject shopBoard = NGUITools.AddChild (uiRoot, (GameObject)Resources.Load ("Prefab/UI/ShopWindow"));
+		NGUITools.AddChild (uiRoot, (GameObject)Resources.Load ("Prefab/UI/ShopWindow"));
 	}
 
 	void openUnlockBoard(){
@@ -396,7 +396,7 @@ public class GameControl : MonoBehaviour {
 	}
 	void showLevelClear(){
 		if((monsterCount>0 || getPoint < star1Score) && !isDiamondLevel){
-				GameObject failBoard = NGUITools.AddChild (uiRoot, (GameObject)Resources.Load ("Prefab/UI/EnsureWindow"));
+				NGUITools.AddChild (uiRoot, (GameObject)Resources.Load ("Prefab/UI/EnsureWindow"));
 		}
 		else{
 		UnlockBoard = NGUITools.AddChild (uiRoot, (GameObject)Resources.Load ("Prefab/UI/levelClear"));
@@ -409,7 +409,7 @@ public class GameControl : MonoBehaviour {
 	}
 
 	void openAddBulletBoard(){
-		GameObject pubBoard = NGUITools.AddChild (uiRoot, (GameObject)Resources.Load ("Prefab/UI/EnsureWindow"));
+		NGUITools.AddChild (uiRoot, (GameObject)Resources.Load ("Prefab/UI/EnsureWindow"));
 	}
 
 	void addBullet(){

@@ -56,10 +56,6 @@ public class GameTimer : MonoBehaviour {
 		TimeSpan timeSpan=(DateTime.Now-DateTime.Parse(timeStamp));
 		int diffSeconds=(int)timeSpan.TotalSeconds;
 		
-		string curTime=DateTime.Now.ToString();
-		
-		DateTime t=DateTime.Parse(curTime);
-
 
 		//保存的时间
 		int lastLifeTime=Common.instance.GetTimeLife();

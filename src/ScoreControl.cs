@@ -32,9 +32,9 @@ public class ScoreControl : MonoBehaviour {
 		if (collider.tag == "Bullet" || collider.tag == "stone" || collider.tag == "Iron" || isInBomb) {
 			isAddScore = true;
 			
-			Vector2 newPos = (Vector2)gameObject.transform.position;
+			Vector2 newPos = gameObject.transform.position;
 			newPos = Camera.main.WorldToScreenPoint(newPos);
-			Vector2 newPos2 =(Vector2)GameObject.Find("Camera").GetComponent<UICamera>().camera.ScreenToWorldPoint(newPos);
+			Vector2 newPos2 = GameObject.Find("Camera").GetComponent<UICamera>().camera.ScreenToWorldPoint(newPos);
 			newPos2 = GameObject.Find("Panel").transform.InverseTransformPoint(newPos2);
 			
 			GameObject newScore = null;

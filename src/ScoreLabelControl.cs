@@ -22,8 +22,8 @@ public class ScoreLabelControl : MonoBehaviour {
 		scoreLabel = GetComponent<UILabel>();
 		scoreLabel.text = "0";
 
-		GameControl main = (GameControl)Camera.main.GetComponent<GameControl>();
-		setScore((int)main.GetGetedScore());
+		GameControl main = Camera.main.GetComponent<GameControl>();
+		setScore(main.GetGetedScore());
 
 	}
 

@@ -103,7 +103,7 @@ public class SelectLevelBtnControl : MonoBehaviour {
 				label.text = "体力不足!";
 				
 				
-				GameObject shopUI = NGUITools.AddChild(GameObject.Find("Panel"),(GameObject)Resources.Load("Prefab/UI/ShopWindow"));
+				NGUITools.AddChild(GameObject.Find("Panel"),(GameObject)Resources.Load("Prefab/UI/ShopWindow"));
 
 				
 				return;
@@ -111,7 +111,7 @@ public class SelectLevelBtnControl : MonoBehaviour {
 			Debug.Log("NGUI button name :" + levelName);
 			Common.instance.SetLevelLock(levelName,1);
 
-			base.InvokeRepeating("StartLevel",0.6f,1.0f);
+			InvokeRepeating("StartLevel",0.6f,1.0f);
 			
 			
 			

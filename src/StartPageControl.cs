@@ -103,7 +103,7 @@ public class StartPageControl : MonoBehaviour {
 
 	void MoreBtnClick(GameObject btn)
 	{
-			GameObject HelpBorld = (GameObject) Instantiate(Resources.Load("Prefab/UI/Help"));
+			Instantiate(Resources.Load("Prefab/UI/Help"));
 	}
 
 	void MoreGameBtnClick(GameObject btn)

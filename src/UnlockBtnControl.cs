@@ -7,7 +7,6 @@ public class UnlockBtnControl : MonoBehaviour
 	void Start () 
     {
         UIEventListener.Get(this.gameObject).onClick = ButtonClick;
-        Animator animator = GetComponent<Animator>();
 	}
 	
 	// Update is called once per frame
