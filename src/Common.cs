@@ -131,7 +131,7 @@ public class Common : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		if(PlayerPrefs.GetInt("firstStart",0)==0){
-			setLife(5);
+			setLife(defines.MAX_LIFE);
 			PlayerPrefs.SetInt("firstStart",1);
 		}
 
@@ -398,7 +398,7 @@ public class Common : MonoBehaviour {
 	{
 		
 		int state=0;
-		for(int l=100;l>0;l--){
+		for(int l=defines.MAX_LEVEL;l>0;l--){
 			state=GetLevelState("level_"+l.ToString());
 			if(state==-1){
 				return l;
@@ -416,7 +416,7 @@ public class Common : MonoBehaviour {
 	}
 	
 	public int GetLifeMaxCount(){
-		return PlayerPrefs.GetInt("GetLifeMaxCount",5);
+		return PlayerPrefs.GetInt("GetLifeMaxCount",defines.MAX_LIFE);
 	}
 	
 	public void SetLifeMaxCount(int count){

@@ -39,7 +39,7 @@ public class GameTimer : MonoBehaviour {
 	{
 		
 		
-		timeLeft=300;
+		timeLeft=defines.RECOVER_LIFE_TIME;
 		
 		//第一次退出的时候记录下退出的时间戳，如果是第一次进游戏，则以此时的时间戳作为起始点
 		string timeStamp=Common.instance.GetTimeStamp();
@@ -67,14 +67,14 @@ public class GameTimer : MonoBehaviour {
 		//小于300秒
 		if(diffSeconds-lastLifeTime<=0){
 			timeLeft=lastLifeTime-diffSeconds;
-		}else if(diffSeconds-lastLifeTime>0 && diffSeconds-lastLifeTime<300){
+		}else if(diffSeconds-lastLifeTime>0 && diffSeconds-lastLifeTime<defines.RECOVER_LIFE_TIME){
 			tempLifeCount++;
-			timeLeft=300-(diffSeconds-lastLifeTime);
+			timeLeft=defines.RECOVER_LIFE_TIME-(diffSeconds-lastLifeTime);
 		}else{
 			diffSeconds-=lastLifeTime;
 			tempLifeCount++;
-			tempLifeCount+=diffSeconds/300;//如果是超过300的，此时判定因该回复几格
-			timeLeft=300-diffSeconds%300;
+			tempLifeCount+=diffSeconds/defines.RECOVER_LIFE_TIME;//如果是超过300的，此时判定因该回复几格
+			timeLeft=defines.RECOVER_LIFE_TIME-diffSeconds%defines.RECOVER_LIFE_TIME;
 		}
 		
 		if(curLifeCount+tempLifeCount<=Common.instance.GetLifeMaxCount()){
@@ -100,7 +100,7 @@ public class GameTimer : MonoBehaviour {
 		Common.instance.SetTimeLife(timeLeft);
 
 		if(Common.instance.getLife()>=Common.instance.GetLifeMaxCount() ){
-			timeLeft=300;
+			timeLeft=defines.RECOVER_LIFE_TIME;
 			return;
 		}
 		
@@ -109,7 +109,7 @@ public class GameTimer : MonoBehaviour {
 			timeLeft--;
 			
 		}else{
-			timeLeft=300;
+			timeLeft=defines.RECOVER_LIFE_TIME;
 			
 			Common.instance.setLife(Common.instance.getLife()+1);
 		}

@@ -13,14 +13,14 @@ public class RoleMapControl : MonoBehaviour {
 		{
 			progress = 75;
 		}
-		int mapIndex = (progress-1)/15+1;
-		int levelIndex = progress - 15*(mapIndex-1);
+		int mapIndex = (progress-1)/defines.PER_WORLD_LEVLE_COUNT+1;
+		int levelIndex = progress - defines.PER_WORLD_LEVLE_COUNT*(mapIndex-1);
 		int mapIndex_m5 = 0;
 		int mapIndex_S = 0;
 		if(levelIndex == 1)
 		{
 			mapIndex_m5 = mapIndex - 1;
-			mapIndex_S = 15;
+			mapIndex_S = defines.PER_WORLD_LEVLE_COUNT;
 		}else
 		{
 			mapIndex_m5 = mapIndex;

@@ -74,7 +74,7 @@ public class SelectLevelPageControl : MonoBehaviour {
 		{
 			progress = 75;
 		}
-		int mapIndex = (progress-1)/15+1;
+		int mapIndex = (progress-1)/defines.PER_WORLD_LEVLE_COUNT+1;
 
 		scoreView.transform.localPosition = new Vector2(worldOffset[mapIndex-1], 0);
 
