@@ -65,10 +65,10 @@ public class LevelScoreProcessControl : MonoBehaviour {
 		Vector2 pos = star.transform.position;
 		pos = GameObject.Find("Panel").transform.InverseTransformPoint(pos);
 		
-		GameObject pepShowPairLine = (GameObject)Instantiate(Resources.Load("Prefab/Particle/starParticle"));
-		pepShowPairLine.transform.parent = GameObject.Find("Panel").transform;
-		pepShowPairLine.transform.localScale = Vector3.one;
-		pepShowPairLine.transform.localPosition = pos;
+		GameObject starParticle = (GameObject)Instantiate(Resources.Load("Prefab/Particle/starParticle"));
+		starParticle.transform.parent = GameObject.Find("Panel").transform;
+		starParticle.transform.localScale = Vector3.one;
+		starParticle.transform.localPosition = pos;
 	}
 
 }

@@ -15,16 +15,16 @@ public class RoleMapControl : MonoBehaviour {
 		}
 		int mapIndex = (progress-1)/defines.PER_WORLD_LEVLE_COUNT+1;
 		int levelIndex = progress - defines.PER_WORLD_LEVLE_COUNT*(mapIndex-1);
-		int mapIndex_m5 = 0;
-		int mapIndex_S = 0;
+		int prevMapIndex = 0;
+		int prevLevelIndex = 0;
 		if(levelIndex == 1)
 		{
-			mapIndex_m5 = mapIndex - 1;
-			mapIndex_S = defines.PER_WORLD_LEVLE_COUNT;
+			prevMapIndex = mapIndex - 1;
+			prevLevelIndex = defines.PER_WORLD_LEVLE_COUNT;
 		}else
 		{
-			mapIndex_m5 = mapIndex;
-			mapIndex_S = levelIndex-1;
+			prevMapIndex = mapIndex;
+			prevLevelIndex = levelIndex-1;
 		}
 
 		if(progress >= 8 && progress < 70)
@@ -69,9 +69,8 @@ public class RoleMapControl : MonoBehaviour {
 			Common.instance.SetLevelUnlockEffect("level_" + progress, 0);
 
 			Vector2 pos = GameObject.Find("slBtn" + mapIndex + "_" + progress).transform.position;
-			Vector2 pos2 = GameObject.Find("slBtn" + mapIndex + "_" + progress).transform.position;
 
-			transform.position = GameObject.Find("slBtn" + mapIndex_m5 + "_" + (progress - 1)).transform.position;
+			transform.position = GameObject.Find("slBtn" + prevMapIndex + "_" + (progress - 1)).transform.position;
 
 			iTween.MoveTo(this.gameObject, new Vector2(pos.x + 0.012f, pos.y + 0.06f), 1.5f);
 			Invoke("EnableScroll", 1.6f);

@@ -27,7 +27,7 @@ public class StartPageControl : MonoBehaviour {
 
 	bool isPlay = false;
 
-	GameObject replayBorld;
+	GameObject quitWindow;
 
 
 	// Use this for initialization
@@ -119,13 +119,13 @@ public class StartPageControl : MonoBehaviour {
 			if(Input.GetKeyDown(KeyCode.Escape))
 			{
 
-				if(replayBorld != null)
+				if(quitWindow != null)
 				{
-					Destroy(replayBorld);
+					Destroy(quitWindow);
 				}else
 				{
-					replayBorld = (GameObject)Instantiate(Resources.Load("Prefab/UI/pub_YesOrNoWindowNew"));
-					YesOrNoWindowControl ync = replayBorld.GetComponent<YesOrNoWindowControl>();
+					quitWindow = (GameObject)Instantiate(Resources.Load("Prefab/UI/pub_YesOrNoWindowNew"));
+					YesOrNoWindowControl ync = quitWindow.GetComponent<YesOrNoWindowControl>();
 					ync.type = 3;
 					ync.InitInfo();
 				}

@@ -48,10 +48,10 @@ public class UnlockBtnControl : MonoBehaviour
 
     void addDiamond()
     {       
-        GameObject live = (GameObject)Instantiate(Resources.Load("Prefab/UI/RewardDiamond"));
-        live.transform.position = this.transform.position;
-        live.transform.parent = GameObject.Find("Panel").transform;
-        live.transform.localScale = Vector3.one;
+        GameObject diamond = (GameObject)Instantiate(Resources.Load("Prefab/UI/RewardDiamond"));
+        diamond.transform.position = this.transform.position;
+        diamond.transform.parent = GameObject.Find("Panel").transform;
+        diamond.transform.localScale = Vector3.one;
 
         Common.instance.setDiamond(Common.instance.getDiamond() + 1);
     }

@@ -37,8 +37,8 @@ public class WorldLockControl : MonoBehaviour
      /// </summary>
      void LockClick(GameObject btn)
     {
-        GameObject YesOrNoBtn = NGUITools.AddChild(GameObject.Find("Panel"), (GameObject)Resources.Load("Prefab/UI/pub_InfoWindow"));
-        UILabel label = YesOrNoBtn.GetComponentInChildren<UILabel>();
+        GameObject infoWindow = NGUITools.AddChild(GameObject.Find("Panel"), (GameObject)Resources.Load("Prefab/UI/pub_InfoWindow"));
+        UILabel label = infoWindow.GetComponentInChildren<UILabel>();
         label.text = "星星数量不足，全三星可解锁。";
 
 

@@ -72,8 +72,8 @@ public class YesOrNoWindowControl : MonoBehaviour
                 else
                 {
                     // The retry window stays open here, and an info window is added on top.
-                    GameObject YesOrNoBtn = NGUITools.AddChild(GameObject.Find("Panel"), (GameObject)Resources.Load("Prefab/UI/pub_InfoWindow"));
-                    UILabel label = YesOrNoBtn.GetComponentInChildren<UILabel>();
+                    GameObject infoWindow = NGUITools.AddChild(GameObject.Find("Panel"), (GameObject)Resources.Load("Prefab/UI/pub_InfoWindow"));
+                    UILabel label = infoWindow.GetComponentInChildren<UILabel>();
                     label.text = "体力不足!";
                 }
                 break;
