@@ -414,7 +414,7 @@ public static class  Rigidbody2DExtension{
 
 		body.AddForce(baseForce);
 
-		var upWearoff=1-((upliftModifier+0)/explosionRadius);
+		var upWearoff=1-(upliftModifier/explosionRadius);
 		
 		var upliftForce=Vector2.up*explosionForce*upWearoff;
 

@@ -9,8 +9,8 @@ public class LevelLabelControl : MonoBehaviour
 	{
 		try
 		{
-			UILabel ll = GetComponent<UILabel>();
-            ll.text = "第" + Application.loadedLevelName.Split('_')[1] + "关";
+			UILabel label = GetComponent<UILabel>();
+            label.text = "第" + Application.loadedLevelName.Split('_')[1] + "关";
 
 		}
 		catch

@@ -70,14 +70,14 @@ public class UnlockBoardControl : MonoBehaviour
         //y偏移起点是 firstPositon.x
         public float xOffset;
 
-        public lockPosition(int a, float b, Vector2 c, float d, float e, float f)
+        public lockPosition(int lockNum, float scale, Vector2 firstPositon, float xDistance, float yDistance, float xOffset)
         {
-            lockNum = a; 
-            scale = b; 
-            firstPositon = c ;
-            xDistance = d;
-            yDistance = e;
-            xOffset = f;
+            this.lockNum = lockNum; 
+            this.scale = scale; 
+            this.firstPositon = firstPositon ;
+            this.xDistance = xDistance;
+            this.yDistance = yDistance;
+            this.xOffset = xOffset;
         
         }
     }
